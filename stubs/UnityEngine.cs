@@ -292,7 +292,7 @@ namespace UnityEngine
     {
         static Dictionary<string, int> ints = new Dictionary<string, int>();
 
-        public static int GetInt(string key) => ints.GetValueOrDefault(key);
+        public static int GetInt(string key, int defaultValue = 0) => ints.GetValueOrDefault(key, defaultValue);
 
         public static void SetInt(string key, int value) => ints[key] = value;
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -99,6 +100,10 @@ public class GameTests
         screen.GetStringBuilder().Clear();
         Game.Move("click Play");
         Assert.DoesNotContain("sound:", screen.ToString());
+        Game.Move("wait 1");
+        SceneManager.LoadScene("Menu"); // as the Menu Button does
+        Game.Move("wait 0.04");
+        Assert.Equal("muted", Find("Mute").GetComponent<Image>().sprite.name);
     }
 
     [Fact]

@@ -17,7 +17,7 @@ public class Play : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        PlayerPrefs.SetInt("Sound", 1);
+        PlayerPrefs.SetInt("Sound", PlayerPrefs.GetInt("Sound", 1));
         audio2 = cam.GetComponent<AudioSource>();
         speed = 8;
         scale = new Vector3(1,1,0);
