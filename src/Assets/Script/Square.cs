@@ -105,11 +105,11 @@ public class Square : MonoBehaviour {
             {
                 score++;
                 scoreText.text = "score : " + score;
-                GameObject clone = Instantiate(sound, transform.position, transform.rotation);
-                GameObject clone2 = Instantiate(pointSound, transform.position, transform.rotation);
+                GameObject soundClone = Instantiate(sound, transform.position, transform.rotation);
+                GameObject pointSoundClone = Instantiate(pointSound, transform.position, transform.rotation);
    
-               ParticleSystem clone3 =  (ParticleSystem)Instantiate(particle, transform.position + new Vector3(0, 0, 0), particle.transform.rotation);
-               var main = clone3.main;
+               ParticleSystem particleClone = Instantiate(particle, transform.position, particle.transform.rotation);
+               var main = particleClone.main;
 
                 if (number == 2)
                 {
@@ -125,9 +125,9 @@ public class Square : MonoBehaviour {
                 }
 
                 Destroy(gameObject, 0.02f);
-                Destroy(clone, 2f);
-                Destroy(clone2, 2f);
-                Destroy(clone3.gameObject, 2f);
+                Destroy(soundClone, 2f);
+                Destroy(pointSoundClone, 2f);
+                Destroy(particleClone.gameObject, 2f);
 
             }
             else
