@@ -6,7 +6,7 @@ public class GameOver : MonoBehaviour
 {
     public GameObject spawner;
 
-    private GameObject gameOverTest;
+    private GameObject gameOverSound;
     private GameObject player;
     private GameObject[] square;
     private Text gameOverText;
@@ -15,7 +15,7 @@ public class GameOver : MonoBehaviour
     private Text gameOver;
     private float speed;
     private Vector3 scale;
-    private Button button;
+    private Button replayButton;
     private Button menuButton;
     private int score;
     private int adShowing;
@@ -35,7 +35,7 @@ public class GameOver : MonoBehaviour
         scoreText = GameObject.Find("Score").GetComponent<Text>();
         bestScoreText = GameObject.Find("BestScore").GetComponent<Text>();
         gameOver = GameObject.Find("GameOver").GetComponent<Text>();
-        button = GameObject.Find("ReplayButton").GetComponent<Button>();
+        replayButton = GameObject.Find("ReplayButton").GetComponent<Button>();
         menuButton = GameObject.Find("Menu Button").GetComponent<Button>();
     }
 
@@ -43,10 +43,10 @@ public class GameOver : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        gameOverTest = GameObject.Find("GameOverSound(Clone)");
+        gameOverSound = GameObject.Find("GameOverSound(Clone)");
         square = GameObject.FindGameObjectsWithTag("Square");
 
-        if (gameOverTest != null)
+        if (gameOverSound != null)
         {
             adManager.enabled = true;
             rewardAdShowing = PlayerPrefs.GetInt("RewardAd");
@@ -71,9 +71,9 @@ public class GameOver : MonoBehaviour
             gameOverText.transform.localScale = Vector3.Lerp(gameOverText.transform.localScale, scale, Time.deltaTime * speed);
             bestScoreText.transform.localScale = Vector3.Lerp(gameOverText.transform.localScale, scale, Time.deltaTime * speed);
             gameOver.transform.localScale = Vector3.Lerp(gameOverText.transform.localScale, scale, Time.deltaTime * speed);
-            button.transform.localScale = Vector3.Lerp(button.transform.localScale, new Vector3(2.5f, 3f, 0), Time.deltaTime * speed);
-            menuButton.transform.localScale = Vector3.Lerp(button.transform.localScale, new Vector3(2.5f, 3f, 0), Time.deltaTime * speed);
-            rewardButton.transform.localScale = Vector3.Lerp(button.transform.localScale, new Vector3(2.5f, 3f, 0), Time.deltaTime * speed);
+            replayButton.transform.localScale = Vector3.Lerp(replayButton.transform.localScale, new Vector3(2.5f, 3f, 0), Time.deltaTime * speed);
+            menuButton.transform.localScale = Vector3.Lerp(replayButton.transform.localScale, new Vector3(2.5f, 3f, 0), Time.deltaTime * speed);
+            rewardButton.transform.localScale = Vector3.Lerp(replayButton.transform.localScale, new Vector3(2.5f, 3f, 0), Time.deltaTime * speed);
 
             foreach (GameObject g in square)
             {
