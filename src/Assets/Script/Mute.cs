@@ -3,16 +3,16 @@ using UnityEngine.UI;
 public class Mute : MonoBehaviour {
 
     AudioListener audio;
-    int test;
+    int sound;
 
     public Sprite soundIcon;
     public Sprite mutedSoundIcon;
 
     // Use this for initialization
     void Start () {
-        test = PlayerPrefs.GetInt("Sound");
+        sound = PlayerPrefs.GetInt("Sound");
 
-        if (test == 1)
+        if (sound == 1)
         {
             GetComponent<Image>().sprite = soundIcon;
             AudioListener.volume = 1;
@@ -30,18 +30,18 @@ public class Mute : MonoBehaviour {
 
     public void mutedSound()
     {
-        if (test == 1)
+        if (sound == 1)
         {
             GetComponent<Image>().sprite = mutedSoundIcon;
             AudioListener.volume = 0;
-            test = 0;
+            sound = 0;
         } else
         {
             GetComponent<Image>().sprite = soundIcon;
             AudioListener.volume = 1;
-            test = 1;
+            sound = 1;
         }
 
-          PlayerPrefs.SetInt("Sound", test);
+          PlayerPrefs.SetInt("Sound", sound);
     }
 }
