@@ -19,8 +19,7 @@ public class MenuSpawner : MonoBehaviour {
     {
         while (true)
         {
-            Vector3 temp = new Vector3(Random.Range(-2f,2f),0,0);
-            Instantiate(square, transform.position + temp, transform.rotation);
+            Instantiate(square, transform.position + new Vector3(Random.Range(-2f,2f),0,0), transform.rotation);
             yield return new WaitForSeconds(2f);
         }
     }

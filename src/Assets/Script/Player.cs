@@ -55,8 +55,7 @@ public class Player : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        Quaternion dirTemp = Quaternion.Euler(dir);
-        transform.rotation = Quaternion.Slerp(transform.rotation, dirTemp, Time.deltaTime * speed);
+        transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(dir), Time.deltaTime * speed);
         transform.localScale = Vector3.Lerp(transform.localScale, scale, Time.deltaTime * speed);
 
         if (transform.localScale.x < 0.56)
